@@ -43,15 +43,14 @@ public class EnemyTankAI : MonoBehaviour
 		if (timer >= 0){
 			timer -= Time.fixedDeltaTime;
 		}
-		// enemies must hold at least one entry. Index 0 is taken as the starting candidate without
-		// the Destroyed check the loop applies to the others.
-		Tank closest = enemies[0];
-		float dist = Vector2.Distance(transform.position, closest.transform.position);
-		for (int i = 1; i < enemies.Length; i++) {
+		// Every entry gets the Destroyed check. With no living enemy there is no target.
+		Tank closest = null;
+		float dist = float.MaxValue;
+		for (int i = 0; i < enemies.Length; i++) {
 			if (enemies[i].Destroyed) {
 				continue;
 			}
-			float newDist = Vector2.Distance(transform.position, enemies[i].transform.position);
+			float newDist = Vector3.Distance(transform.position, enemies[i].transform.position);
 			if (newDist < dist) {
 				dist = newDist;
 				closest = enemies[i];
@@ -169,6 +168,11 @@ public class EnemyTankAI : MonoBehaviour
 			tank.body.chassis.ExternalInput(0f, 0f);
 			nmp.ClearCorners();
 		}
+	}
+	public void OnDestroying(){
+		tank.body.chassis.ExternalInput(0f, 0f);
+		Battle.Instance.RemoveTank(false);
+		Destroy(this);
 	}
 	/// <summary>
 	/// Always applies full throttle. Steering scales linearly up to a full turn at 30 degrees off

@@ -1,0 +1,3 @@
+public static class Sounds {
+	public static bool SoundEnabled = true;
+}

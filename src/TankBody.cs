@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TankBody : MonoBehaviour {
+	public Transform turretTForm;
+	public TankChassis chassis;
+}
