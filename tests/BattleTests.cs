@@ -29,6 +29,7 @@ public class BattleTests
 		Run("wait 0.1");
 		Assert.Null(player.GetComponent<TankUserControl>());
 		Assert.Equal(0f, player.GetComponent<Rigidbody>().velocity.magnitude);
+		player.Damage(10);
 		Assert.Equal(0, Battle.Instance.friendsCount);
 		Run("wait 3");
 		Assert.NotNull(Find("LosePanel"));
