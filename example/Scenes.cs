@@ -82,6 +82,8 @@ public static class Scenes
 		explosion.AddComponent<Explosion>().lifeTimer = 1f;
 		Engine.MakePrefab(explosion);
 		Tank player = NewTank("Player", Vector3.zero, explosion);
+		player.turret.gun.damage = 50;
+		player.turret.gun.reloadTime = 0.5f;
 		PlayerTank playerTank = player.gameObject.AddComponent<PlayerTank>();
 		playerTank.tank = player;
 		playerTank.tuc = player.gameObject.AddComponent<TankUserControl>();

@@ -204,7 +204,8 @@ public static class Engine
 	static void Run(string message)
 	{
 		foreach (MonoBehaviour script in Object.FindObjectsOfType<MonoBehaviour>().Where(s => s.started)) {
-			if (script.gameObject.alive && script.gameObject.activeInHierarchy) Send(script, message);
+			bool destroyed = destroys.Exists(d => d.obj == script && d.at <= Time.time);
+			if (script.gameObject.alive && script.gameObject.activeInHierarchy && !destroyed) Send(script, message);
 		}
 	}
 

@@ -64,9 +64,9 @@ public class BattleTests
 		Tank target = Tank("Enemy2");
 		target.transform.position = new Vector3(0f, 0f, 8f);
 		Run("axis Fire1 1", "wait 0.02");
-		Assert.Equal(80, target.health);
-		Run("wait 0.5", "axis Fire1 0");
-		Assert.Equal(80, target.health);
+		Assert.Equal(50, target.health);
+		Run("wait 0.3", "axis Fire1 0");
+		Assert.Equal(50, target.health);
 		Run("axis Vertical 1", "wait 1");
 		Assert.Equal(5f, Tank("Player").transform.position.z, 1);
 	}
@@ -83,7 +83,7 @@ public class BattleTests
 		Run("wait 0.1", "axis Fire1 1", "wait 0.04");
 		Assert.NotEqual(1f, Find("AddHealth").transform.localScale.x);
 		Assert.Equal(0f, Find("ReloadProgress").GetComponent<UnityEngine.UI.Image>().fillAmount, 1);
-		Run("axis Fire1 0", "wait 1");
+		Run("axis Fire1 0", "wait 0.25");
 		Assert.Equal(0.5f, Find("ReloadProgress").GetComponent<UnityEngine.UI.Image>().fillAmount, 1);
 	}
 
