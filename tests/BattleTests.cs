@@ -49,14 +49,14 @@ public class BattleTests
 	public void AnEnemyAimsAtTheNearestLivingTank()
 	{
 		OpenBattle();
-		Tank enemy = Tank("Enemy1"), wreck = Tank("Enemy2"), player = Tank("Player");
-		enemy.GetComponent<EnemyTankAI>().enemies = new[] { wreck, player };
-		wreck.transform.position = new Vector3(-10f, 0f, -30f);
+		Tank enemy = Tank("Enemy1"), other = Tank("Enemy2"), player = Tank("Player");
+		enemy.GetComponent<EnemyTankAI>().enemies = new[] { other, player };
+		other.transform.position = new Vector3(-10f, 0f, -30f);
 		Run("wait 1");
 		Transform turret = enemy.turret.transform;
 		Assert.True(Vector3.Angle(turret.forward, player.transform.position - enemy.transform.position) < 5f);
-		wreck.transform.position = enemy.transform.position + new Vector3(0f, 0f, -5f);
-		wreck.Damage(100);
+		other.transform.position = enemy.transform.position + new Vector3(0f, 0f, -5f);
+		other.Damage(100);
 		Run("wait 1");
 		Assert.True(Vector3.Angle(turret.forward, player.transform.position - enemy.transform.position) < 5f);
 	}
