@@ -108,7 +108,7 @@ public class EnemyTankAI : MonoBehaviour
 		// The path is recomputed at most once per nmpResetTime seconds. In between, the cached
 		// corners are reused.
 		if (timer < 0){
-			NavMesh.CalculatePath(transform.position, targetEnemie.body.turretTForm.position, -1, nmp);
+			NavMesh.CalculatePath(transform.position, targetEnemie.body.turretTForm.position, NavMesh.AllAreas, nmp);
 			timer = nmpResetTime;
 		}
 		Vector3 point = targetEnemie.body.turretTForm.position;
@@ -140,7 +140,7 @@ public class EnemyTankAI : MonoBehaviour
 			return;
 		}
 		if (timer < 0){
-			NavMesh.CalculatePath(transform.position, targetEnemie.transform.position, -1, nmp);
+			NavMesh.CalculatePath(transform.position, targetEnemie.transform.position, NavMesh.AllAreas, nmp);
 			timer = nmpResetTime;
 		}
 		Vector3 point = targetEnemie.body.turretTForm.position;
