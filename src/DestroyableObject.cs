@@ -28,7 +28,7 @@ public class DestroyableObject : MonoBehaviour {
 				Instantiate(destroingParticle, t.position, t.rotation);
 			}
 			if (Sounds.SoundEnabled) {
-				AudioSource crashSound = CreateAudioSource("crashSound", 60f, 1f, Resources.Load<AudioClip>("Sounds/thud"), false, true, true);
+				CreateAudioSource("crashSound", 60f, 1f, Resources.Load<AudioClip>("Sounds/thud"), false, true, true);
 			}
 		}
 		Destroy(gameObject);

@@ -56,7 +56,6 @@ public class Hangar : MonoBehaviour {
 	void MoveToCurrentTank()
 	{
 		for (int i = 0; i < tanksList.Count; i++) {
-			Vector3 pos = tanksList[i].transform.position;
 			// Tank models are laid out 20 units apart. Shifting every model left by 20 times the
 			// index centres the selected tank.
 			LeanTween.moveLocalX(tanksList[i].gameObject, tanksList[i].transform.position.x - 20f * currentTankNum, 0.5f)
@@ -151,7 +150,6 @@ public class Hangar : MonoBehaviour {
 		PlayerPrefs.SetInt("CurrentTank", currentTankNum);
 		SelectTank(currentTankNum);
 		for (int i = 0; i < tanksList.Count; i++) {
-			Vector3 pos = tanksList[i].transform.position;
 			LeanTween.moveLocalX(tanksList[i].gameObject, tanksList[i].transform.position.x - 20f, 0.5f)
 					.setOnComplete(CheckButtonAccessibility);
 		}
@@ -167,7 +165,6 @@ public class Hangar : MonoBehaviour {
 		PlayerPrefs.SetInt("CurrentTank", currentTankNum);
 		SelectTank(currentTankNum);
 		for (int i = 0; i < tanksList.Count; i++) {
-			Vector3 pos = tanksList[i].transform.position;
 			LeanTween.moveLocalX(tanksList[i].gameObject, tanksList[i].transform.position.x + 20f, 0.5f)
 					.setOnComplete(CheckButtonAccessibility);
 		}
