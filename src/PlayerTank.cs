@@ -20,7 +20,7 @@ public class PlayerTank : MonoBehaviour
 	}
 	
 	public void OnDamage(){
-		float healthPos = (float)tank.health / (float)tank.maxHealth;
+		float healthPos = (float)tank.health / tank.maxHealth;
 		Game.Instance.playerHealthBar.fillAmount = healthPos;
 		// The heal button is offered only below 98% health. Example: 49/50 is 0.98, so no button.
 		Game.Instance.addHealthButton.gameObject.SetActive(healthPos < 0.98f);
@@ -48,7 +48,7 @@ public class PlayerTank : MonoBehaviour
 					// the end of the method.
 					Game.Instance.state = Game.GameState.Pause;
 					tank.health = tank.maxHealth;
-					float healthPos = (float)tank.health / (float)tank.maxHealth;
+					float healthPos = (float)tank.health / tank.maxHealth;
 					Game.Instance.playerHealthBar.fillAmount = healthPos;
 					Game.Instance.addHealthButton.gameObject.SetActive(healthPos < 0.98f);
 					Game.Instance.addHealthButtonTweener.Enabled = false;
