@@ -10,7 +10,7 @@ public class BMT
 	{
 		bool done = false;
 		int iterationCount = 0;
-		Vector2 dwnormal = Vector2.zero;
+		Vector2 sample = Vector2.zero;
 
 		// Points outside the unit disc or at the origin are rejected. After 20 failed tries it
 		// returns zero.
@@ -26,9 +26,9 @@ public class BMT
 				continue;
 			}
 			float multiply = Mathf.Sqrt(-0.125f * Mathf.Log(s) / s);
-			dwnormal = new Vector2(Mathf.Clamp((u) * multiply, -1f, 1f), Mathf.Clamp((v) * multiply, -1f, 1f));
-			return dwnormal;				
+			sample = new Vector2(Mathf.Clamp(u * multiply, -1f, 1f), Mathf.Clamp(v * multiply, -1f, 1f));
+			return sample;				
 		}
-		return dwnormal;
+		return sample;
 	}
 }
